@@ -33,6 +33,13 @@ public class GameTests {
 		File.WriteAllBytes(file, png);
 	}
 
+	// Each call that reached the device stand-in is printed on a line of its own.
+	private static void AssertPrinted(string output, params string[] lines) {
+		foreach (string line in lines) {
+			Assert.Contains(line + "\n", output);
+		}
+	}
+
 	[Fact]
 	public void StartSeesTheClassesAndReportsMissingFunctions() {
 		string output = Run("for _, n in ipairs{'XPluginSDK', 'XResource', 'XScene', 'XUtil', 'XView'} do assert(type(_G[n]) == 'table', n) end");
@@ -103,10 +110,7 @@ public class GameTests {
 			+ "XUtil.CallAndroidStaticFunc('com.game.Tools', 'vibrate')\n"
 			+ "XUtil.CallAndroidInstanceFunc('com.game.Share', 'shareText', 'hello')\n"
 			+ "XUtil.CallAndroidActivityFunc('showToast', 'hi there')");
-		Assert.Contains("com.game.Tools.vibrate(200, short)\n", output);
-		Assert.Contains("com.game.Tools.vibrate()\n", output);
-		Assert.Contains("com.game.Share.shareText(hello)\n", output);
-		Assert.Contains("currentActivity.showToast(hi there)\n", output);
+		AssertPrinted(output, "com.game.Tools.vibrate(200, short)", "com.game.Tools.vibrate()", "com.game.Share.shareText(hello)", "currentActivity.showToast(hi there)");
 	}
 
 	[Fact]
@@ -114,17 +118,14 @@ public class GameTests {
 		string output = Run("local sdk = XPluginSDK.Instance\n"
 			+ "sdk:OnInitTD('td-app-7', 'channel-9') sdk:OnInitBugly('bugly-3', 'v1.2') sdk:OnStartLevel('level-1')\n"
 			+ "sdk:OnFinishLevel('level-1', true) sdk:OnFinishLevel('level-2', false)");
-		foreach (string call in new[] { "OnInitTD(td-app-7, channel-9)", "OnInitBugly(bugly-3, v1.2)", "OnStartLevel(level-1)", "OnFinishLevel(level-1, True)", "OnFinishLevel(level-2, False)" }) {
-			Assert.Contains("currentActivity." + call + "\n", output);
-		}
+		AssertPrinted(output, "currentActivity.OnInitTD(td-app-7, channel-9)", "currentActivity.OnInitBugly(bugly-3, v1.2)", "currentActivity.OnStartLevel(level-1)",
+			"currentActivity.OnFinishLevel(level-1, True)", "currentActivity.OnFinishLevel(level-2, False)");
 	}
 
 	[Fact]
 	public void AdsReachTheActivity() {
 		string output = Run("local sdk = XPluginSDK.Instance\nsdk:OnInitAdview('adkey-5') sdk:AddBannerAd(true) sdk:RequestAndShowInstl()");
-		foreach (string call in new[] { "OnInitAdview(adkey-5)", "AddBannerAd(True)", "RequestAndShowInstl()" }) {
-			Assert.Contains("currentActivity." + call + "\n", output);
-		}
+		AssertPrinted(output, "currentActivity.OnInitAdview(adkey-5)", "currentActivity.AddBannerAd(True)", "currentActivity.RequestAndShowInstl()");
 	}
 
 	[Fact]
