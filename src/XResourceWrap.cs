@@ -3,9 +3,6 @@
 /// never construct one.
 /// </summary>
 public class XResourceWrap {
-	public XResourceWrap() {
-	}
-
 	private static System.Type classType = typeof(XResource);
 
 	public static void Register(System.IntPtr L) {

@@ -3,9 +3,6 @@
 /// and equality.
 /// </summary>
 public class XSceneWrap {
-	public XSceneWrap() {
-	}
-
 	private static System.Type classType = typeof(XScene);
 
 	public static void Register(System.IntPtr L) {

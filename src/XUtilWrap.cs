@@ -3,9 +3,6 @@
 /// calls into Android code.
 /// </summary>
 public class XUtilWrap {
-	public XUtilWrap() {
-	}
-
 	private static System.Type classType = typeof(XUtil);
 
 	public static void Register(System.IntPtr L) {

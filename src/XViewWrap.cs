@@ -2,9 +2,6 @@
 /// Registers XView under XLuaObject with one read-only field, EventRoot, and no constructor.
 /// </summary>
 public class XViewWrap {
-	public XViewWrap() {
-	}
-
 	private static System.Type classType = typeof(XView);
 
 	public static void Register(System.IntPtr L) {
