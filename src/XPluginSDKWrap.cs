@@ -49,8 +49,7 @@ public class XPluginSDKWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int get_Instance(System.IntPtr L)
 	{
-		// The cast selects the Push overload for Unity objects.
-		LuaScriptMgr.Push(L, (UnityEngine.Object)XPluginSDK.Instance);
+		LuaScriptMgr.Push(L, XPluginSDK.Instance);
 		return 1;
 	}
 

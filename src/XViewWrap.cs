@@ -31,10 +31,9 @@ public class XViewWrap {
 
 	[LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
 	private static int get_EventRoot(System.IntPtr L) {
-		object o = LuaScriptMgr.GetLuaObject(L, 1);
-		XView obj = (XView)o;
+		XView obj = (XView)LuaScriptMgr.GetLuaObject(L, 1);
 
-		// A null here means the receiver was nil, was not an XView, or was a Lua table.
+		// A null here means the receiver was nil, a Lua table or another plain value.
 		if (obj == null)
 		{
 		    LuaInterface.LuaTypes types = LuaInterface.LuaDLL.lua_type(L, 1);
