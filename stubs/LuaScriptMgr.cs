@@ -70,25 +70,26 @@ public class LuaScriptMgr {
 	// Every delegate handed to native code stays alive here.
 	private static List<LuaFunction> functions = new List<LuaFunction>();
 
-	// A C# function fails by returning the error marker E and its message; wrap raises that in Lua.
+	// A C# function fails by returning the error marker and its message; wrap raises that in Lua.
 	// The returned function registers a class: its table, and its instances' metatable under the
 	// type's full name. Objects of unregistered types get the metatable of System.Object.
 	private const string boot = @"
-local E, tostr = ...
-local R = debug.getregistry()
-local function check(...) if ... == E then error(select(2, ...), 2) end return ... end
+local error_marker, tostring_of = ...
+local registry = debug.getregistry()
+local function check(...) if ... == error_marker then error(select(2, ...), 2) end return ... end
 local function wrap(f) return function(...) return check(f(...)) end end
-R['System.Object'] = {__tostring = wrap(tostr)}
-return function(name, M, F, t, b)
-	for k, f in pairs(M) do M[k] = wrap(f) end
-	for k, f in pairs(F) do F[k] = wrap(f) end
+registry['System.Object'] = {__tostring = wrap(tostring_of)}
+return function(name, methods, fields, type_name, base_name)
+	for k, f in pairs(methods) do methods[k] = wrap(f) end
+	for k, f in pairs(fields) do fields[k] = wrap(f) end
 	local function index(o, k)
-		if rawget(M, k) then return M[k] end
-		if F[k] then return F[k](o) end
-		if R[b] and R[b].__index then return R[b].__index(o, k) end
+		if rawget(methods, k) then return methods[k] end
+		if fields[k] then return fields[k](o) end
+		local base = registry[base_name]
+		if base and base.__index then return base.__index(o, k) end
 	end
-	R[t] = {__index = index, __eq = M.__eq, __tostring = R['System.Object'].__tostring}
-	_G[name] = setmetatable(M, {__index = index})
+	registry[type_name] = {__index = index, __eq = methods.__eq, __tostring = registry['System.Object'].__tostring}
+	_G[name] = setmetatable(methods, {__index = index})
 end";
 
 	public LuaScriptMgr() {
